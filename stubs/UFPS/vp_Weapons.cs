@@ -1,4 +1,5 @@
 // Stand-in for UFPS's vp_Shooter and vp_Grenade, with the game's own ExplodeDis.
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -27,10 +28,11 @@ public class vp_Grenade : MonoBehaviour {
 	/// Every damage handler on an active object within radius loses damage, and the grenade is gone.
 	/// </summary>
 	public void ExplodeDis () {
-		foreach (GameObject o in Engine.objects.ToArray ()) {
-			vp_DamageHandler target = o.GetComponent<vp_DamageHandler> ();
-			if (target != null && o.activeInHierarchy && Vector3.Distance (o.transform.position, transform.position) <= radius) {
-				target.CurrentHealth -= damage;
+		foreach (GameObject o in Engine.objects.Where (o => o.activeInHierarchy)) {
+			foreach (vp_DamageHandler target in o.GetComponents<vp_DamageHandler> ()) {
+				if (Vector3.Distance (o.transform.position, transform.position) <= radius) {
+					target.CurrentHealth -= damage;
+				}
 			}
 		}
 		Destroy (gameObject);

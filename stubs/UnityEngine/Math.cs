@@ -39,7 +39,7 @@ namespace UnityEngine {
 		}
 
 		public override string ToString () {
-			return ((Vector3)this).ToString ();
+			return string.Format (CultureInfo.InvariantCulture, "({0}, {1})", x, y);
 		}
 	}
 

@@ -181,6 +181,10 @@ namespace UnityEngine {
 			return components.OfType<T> ().FirstOrDefault ();
 		}
 
+		public T [] GetComponents<T> () {
+			return components.OfType<T> ().ToArray ();
+		}
+
 		public T GetComponentInChildren<T> () {
 			return GetComponentsInChildren<T> ().FirstOrDefault ();
 		}
