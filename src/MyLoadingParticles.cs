@@ -12,6 +12,7 @@ public class MyLoadingParticles : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        sys = GetComponent<ParticleSystem>();
         StartCoroutine("Play");
     }
 
