@@ -80,7 +80,7 @@ public class LevelFlowTests {
 		host.Do ("wait 0.5");
 		Assert.True (Active (host, "LoadingScreen"));
 		Assert.Contains ("scene Level3", Play.Printed (host, "wait 0.5"));
-		Play.Scene ("Level2", "pref UnlockedLevel 7", "enter Exit");
+		Play.Scene ("Level2", "pref UnlockedLevel 7", "wait 0.1", "enter Exit");
 		Assert.Equal (7, PlayerPrefs.GetInt ("UnlockedLevel"));
 	}
 

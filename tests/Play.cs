@@ -6,7 +6,10 @@ using System.IO;
 /// </summary>
 static class Play {
 	public static Host Scene (string scene, params string [] commands) {
-		Host host = new Host (scene);
+		return new Host (scene).Do (commands);
+	}
+
+	public static Host Do (this Host host, params string [] commands) {
 		foreach (string command in commands) {
 			host.Do (command);
 		}
