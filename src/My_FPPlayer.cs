@@ -50,6 +50,7 @@ public class My_FPPlayer : MonoBehaviour {
 	void Start () {
         mobileInput = GetComponent<vp_FPInputMobile>();
 		cntr = GetComponent<vp_FPController> ();
+		defAcceleration = cntr.MotorAcceleration;
 		inp = GetComponent<vp_FPInputMobile> ();
         myHandler = GetComponent<vp_FPPlayerDamageHandler>();
         cachedHealth = myHandler.CurrentHealth;
@@ -206,7 +207,6 @@ public class My_FPPlayer : MonoBehaviour {
         switchButton.Deactivate();
 		yield return new WaitForSeconds (2f);
 		fr.GetComponent<Dummy> ().anim.SetBool ("alive", true);
-		// defAcceleration is never assigned here, so it stays 0.
 		cntr.MotorAcceleration = defAcceleration;
 		inp.enabled = true;
 		switchButton.Activate();
