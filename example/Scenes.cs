@@ -42,6 +42,7 @@ public partial class Host {
 			o.SetActive (active);
 		}
 		o.transform.localPosition = new Vector3 (x, y, z);
+		o.transform.localRotation = Quaternion.identity;
 		return o;
 	}
 
@@ -211,7 +212,7 @@ public partial class Host {
 
 		// The companions, with the zombie ahead of them.
 		GameObject nurse = Companion ("Nurse", -2, 0, 0);
-		Gun<PistolAI> ("Pistol", Make ("Holster", nurse), 10);
+		Gun<PistolAI> ("Pistol", Make ("Holster", nurse), 5);
 		NurseAI nurseAI = nurse.AddComponent<NurseAI> ();
 		nurseAI.controller = controllers [0];
 		nurseAI.distanceFollow = 6;
@@ -232,7 +233,7 @@ public partial class Host {
 		prisonerAI.hitSounds = Clips ("PrisonerHit");
 		prisonerAI.deathSounds = Clips ("PrisonerDeath");
 		GameObject priest = Companion ("Priest", 2, 0, 0);
-		Gun<ShootgunAI> ("Shotgun", priest, 25);
+		Gun<ShootgunAI> ("Shotgun", priest, 10);
 		PriestAI priestAI = priest.AddComponent<PriestAI> ();
 		priestAI.controller = controllers [3];
 		priestAI.distanceFollow = 6;
