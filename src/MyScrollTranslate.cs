@@ -134,7 +134,7 @@ public class MyScrollTranslate : MonoBehaviour {
 		if (myNum > 1) {
 			targetPosition -= new Vector3 (distance, 0f, 0f);
 			myNum -= 1;
-			if (myNum > unlocked) {
+			if (myNum > 1 && myNum > unlocked) {
 				playButton.SetActive (false);
 			} else {
 				playButton.SetActive (true);
