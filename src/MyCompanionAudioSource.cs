@@ -5,25 +5,19 @@ using UnityEngine;
 /// which is false until the last clip has played for its length.
 /// </summary>
 public class MyCompanionAudioSource : MonoBehaviour {
-	public bool canPlay = true;
 	private AudioSource src;
 	private float endTime;
 
+	public bool canPlay { get { return Time.time >= endTime; } }
+
 	void Awake () {
 		src = GetComponent<AudioSource> ();
-	}
-
-	void Update () {
-		if (!canPlay && Time.time >= endTime) {
-			canPlay = true;
-		}
 	}
 
 	public void MakeSound (AudioClip clip, bool important) {
 		if (important || canPlay) {
 			src.clip = clip;
 			src.Play ();
-			canPlay = false;
 			endTime = Time.time + clip.length;
 		}
 	}
