@@ -66,8 +66,9 @@ public partial class Host {
 		case "drag":
 			Input.mouseButtonDown = true;
 			target.SendMessage ("OnMouseDown");
+			float step = float.Parse (w [2], CultureInfo.InvariantCulture) / 10;
 			for (int i = 0; i < 10; i++) {
-				Input.mousePosition.x += float.Parse (w [2], CultureInfo.InvariantCulture) / 10;
+				Input.mousePosition.x += step;
 				target.SendMessage ("OnMouseDrag");
 				Frame ();
 			}

@@ -145,10 +145,12 @@ public partial class Host {
 
 		// The HUD. The tagged parts stay out of Controls: the hero looks them up by tag when it
 		// comes back after a video, and a hidden object is not found.
-		Make ("Text", Button ("AmmoInfo", null, -8, "AmmoInfo")).AddComponent<TextMesh> ();
-		Find ("AmmoInfo").AddComponent<MyAmmoInfo> ();
-		Make ("Text", Button ("HealthInfo", null, -6, "HealthInfo")).AddComponent<TextMesh> ();
-		Find ("HealthInfo").AddComponent<MyHealthInfo> ();
+		GameObject ammoInfo = Button ("AmmoInfo", null, -8, "AmmoInfo");
+		Make ("Text", ammoInfo).AddComponent<TextMesh> ();
+		ammoInfo.AddComponent<MyAmmoInfo> ();
+		GameObject healthInfo = Button ("HealthInfo", null, -6, "HealthInfo");
+		Make ("Text", healthInfo).AddComponent<TextMesh> ();
+		healthInfo.AddComponent<MyHealthInfo> ();
 		GameObject icon = Button ("WeaponIcon", null, -4, "WeaponIcon");
 		icon.AddComponent<SpriteRenderer> ();
 		icon.AddComponent<MyWeaponIcon> ().icons = Sprites (weapons);
