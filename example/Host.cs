@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The host's part of the engine: builds the scenes from the game's scripts, plays frames, turns
@@ -50,7 +51,8 @@ public partial class Host {
 			built = true;
 			Build (scene);
 		}
-		GameObject target = w [0] == "wait" || w [0] == "key" ? null : Find (w [0] == "show" ? string.Join (" ", w.Skip (1)) : w [1]);
+		string name = w [0] == "show" ? string.Join (" ", w.Skip (1)) : null;
+		GameObject target = w [0] == "wait" || w [0] == "key" || name == "Time" || name == "AudioListener" ? null : Find (name ?? w [1]);
 		GameObject who = w [0] == "enter" || w [0] == "goto" || w [0] == "bump" ? Find (w.Length > 2 ? w [2] : "Player") : null;
 		switch (w [0]) {
 		case "wait":
@@ -105,7 +107,7 @@ public partial class Host {
 			target.SendMessage (w [2], w.Length > 3 ? (object)int.Parse (w [3]) : null);
 			break;
 		case "show":
-			Console.WriteLine (Describe (target));
+			Console.WriteLine (name == "Time" ? "Time time=" + Text (Time.time) + " timeScale=" + Text (Time.timeScale) : name == "AudioListener" ? "AudioListener volume=" + Text (AudioListener.volume) : Describe (target));
 			break;
 		default:
 			throw new ArgumentException ("unknown command " + w [0]);
@@ -157,21 +159,28 @@ public partial class Host {
 	}
 
 	/// <summary>
-	/// One line: the object, whether it is active, and per component its public values, then its
-	/// children in brackets.
+	/// One line: the object, whether it is active, where it is and how it is turned, and per
+	/// component its public values (an array's items in brackets, an activity's state, an image's
+	/// alpha, an animator's flags in the order first set), then its children in brackets.
 	/// </summary>
 	public static string Describe (GameObject o) {
-		string line = o.name + " (" + (o.activeInHierarchy ? "active" : "inactive") + ", " + o.tag + ") at " + o.transform.position + ":";
+		string line = o.name + " (" + (o.activeInHierarchy ? "active" : "inactive") + ", " + o.tag + ") at " + o.transform.position;
+		line += (Quaternion.Angle (o.transform.rotation, Quaternion.identity) > 0 ? " turned " + o.transform.rotation : "") + ":";
 		foreach (Component c in o.GetComponents<Component> ().Where (c => !(c is Transform))) {
 			line += " " + c.GetType ().Name + " {";
 			foreach (MemberInfo m in c.GetType ().GetMembers (BindingFlags.Public | BindingFlags.Instance)) {
 				Type type = (m as FieldInfo)?.FieldType ?? (m as PropertyInfo)?.PropertyType;
-				bool simple = type != null && (type.IsPrimitive || type.IsEnum || type == typeof (string) || type.IsValueType && type.Namespace == "UnityEngine" || typeof (UnityEngine.Object).IsAssignableFrom (type));
-				if (simple && m.DeclaringType != typeof (Component) && m.DeclaringType != typeof (UnityEngine.Object) && !(m is PropertyInfo p && p.GetIndexParameters ().Length > 0)) {
+				bool shown = type != null && (Simple (type) || type.IsArray && Simple (type.GetElementType ()) || type == typeof (vp_Activity));
+				if (shown && m.DeclaringType != typeof (Component) && m.DeclaringType != typeof (UnityEngine.Object) && !(m is PropertyInfo p && p.GetIndexParameters ().Length > 0)) {
 					object value = m is FieldInfo f ? f.GetValue (c) : ((PropertyInfo)m).GetValue (c);
-					string text = value == null || value is UnityEngine.Object u && u == null ? "null" : value is UnityEngine.Object named ? named.name : Convert.ToString (value, CultureInfo.InvariantCulture);
-					line += " " + m.Name + "=" + text?.Replace ("\n", "\\n");
+					line += " " + m.Name + (value is vp_Activity activity ? ".Active=" + activity.Active : "=" + Text (value));
 				}
+			}
+			if (c is Image image) {
+				line += " alpha=" + Text (image.canvasRenderer.GetAlpha ());
+			}
+			foreach (KeyValuePair<string, bool> flag in (c as Animator)?.flags ?? Enumerable.Empty<KeyValuePair<string, bool>> ()) {
+				line += " " + flag.Key + "=" + flag.Value;
 			}
 			line += " }";
 		}
@@ -179,5 +188,21 @@ public partial class Host {
 			line += " [" + Describe (o.transform.GetChild (i).gameObject) + "]";
 		}
 		return line;
+	}
+
+	static bool Simple (Type type) {
+		return type.IsPrimitive || type.IsEnum || type == typeof (string) || type.IsValueType && type.Namespace == "UnityEngine" || typeof (UnityEngine.Object).IsAssignableFrom (type);
+	}
+
+	/// <summary>
+	/// An object by its name, a missing one as null, an array's items in brackets; a backslash and
+	/// a line break are written out so that they differ.
+	/// </summary>
+	static string Text (object value) {
+		if (value is Array items) {
+			return "[" + string.Join (", ", items.Cast<object> ().Select (Text)) + "]";
+		}
+		string text = value == null || value is UnityEngine.Object u && u == null ? "null" : value is UnityEngine.Object named ? named.name : Convert.ToString (value, CultureInfo.InvariantCulture);
+		return text.Replace ("\\", "\\\\").Replace ("\n", "\\n");
 	}
 }

@@ -63,8 +63,13 @@ namespace UnityEngine {
 	}
 
 	public class Animator : Behaviour {
-		private Dictionary<string, bool> bools = new Dictionary<string, bool> ();
+		private OrderedDictionary<string, bool> bools = new OrderedDictionary<string, bool> ();
 		public bool applyRootMotion;
+
+		/// <summary>
+		/// The flags that the scripts have set, in the order first set; for the host to show.
+		/// </summary>
+		public IReadOnlyDictionary<string, bool> flags { get { return bools; } }
 
 		public void SetBool (string name, bool value) {
 			bools [name] = value;
@@ -76,7 +81,7 @@ namespace UnityEngine {
 
 		internal override Component CloneFor (GameObject copy) {
 			Animator a = (Animator)base.CloneFor (copy);
-			a.bools = new Dictionary<string, bool> (bools);
+			a.bools = new OrderedDictionary<string, bool> (bools);
 			return a;
 		}
 	}
