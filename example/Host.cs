@@ -15,6 +15,7 @@ using UnityEngine.UI;
 public partial class Host {
 	private string scene;
 	private bool built;
+	static readonly string [] commands = { "wait", "click", "drag", "touch", "key", "enter", "goto", "bump", "hurt", "event", "show" };
 
 	public Host (string scene) {
 		Engine.Reset ();
@@ -25,6 +26,10 @@ public partial class Host {
 	/// One command a line until quit or the end of input.
 	/// </summary>
 	public void Run (TextReader input) {
+		if (!scenes.Contains (scene)) {
+			Console.WriteLine ("no scene " + scene);
+			return;
+		}
 		for (string line = input.ReadLine (); line != null && line.Trim () != "quit"; line = input.ReadLine ()) {
 			try {
 				Do (line);
@@ -47,6 +52,9 @@ public partial class Host {
 			Pref (w [1], w [2]);
 			return;
 		}
+		if (!commands.Contains (w [0])) {
+			throw new ArgumentException ("unknown command " + w [0]);
+		}
 		if (!built) {
 			built = true;
 			Build (scene);
@@ -61,20 +69,20 @@ public partial class Host {
 		case "click":
 			Input.mouseButtonDown = true;
 			Input.mousePosition = Camera.main == null ? Vector3.zero : Camera.main.WorldToScreenPoint (target.transform.position);
-			target.SendMessage ("OnMouseDown");
-			target.SendMessage ("OnMouseUp");
+			Mouse (target, "OnMouseDown");
+			Mouse (target, "OnMouseUp");
 			Frame ();
 			break;
 		case "drag":
 			Input.mouseButtonDown = true;
-			target.SendMessage ("OnMouseDown");
+			Mouse (target, "OnMouseDown");
 			float step = float.Parse (w [2], CultureInfo.InvariantCulture) / 10;
 			for (int i = 0; i < 10; i++) {
 				Input.mousePosition.x += step;
-				target.SendMessage ("OnMouseDrag");
+				Mouse (target, "OnMouseDrag");
 				Frame ();
 			}
-			target.SendMessage ("OnMouseUp");
+			Mouse (target, "OnMouseUp");
 			break;
 		case "touch":
 			Camera ui = GameObject.FindGameObjectWithTag ("UICamera").GetComponent<Camera> ();
@@ -109,8 +117,15 @@ public partial class Host {
 		case "show":
 			Console.WriteLine (name == "Time" ? "Time time=" + Text (Time.time) + " timeScale=" + Text (Time.timeScale) : name == "AudioListener" ? "AudioListener volume=" + Text (AudioListener.volume) : Describe (target));
 			break;
-		default:
-			throw new ArgumentException ("unknown command " + w [0]);
+		}
+	}
+
+	/// <summary>
+	/// The pointer's messages reach only an object with an enabled collider.
+	/// </summary>
+	static void Mouse (GameObject target, string message) {
+		if (target.GetComponents<Collider> ().Any (c => c.enabled)) {
+			target.SendMessage (message);
 		}
 	}
 
@@ -134,15 +149,19 @@ public partial class Host {
 	}
 
 	/// <summary>
-	/// One frame; a scene that the scripts asked for replaces the old one after it.
+	/// One frame; a scene that the scripts asked for replaces the old one after it, unless the
+	/// build has no scene of that name.
 	/// </summary>
 	public void Frame () {
 		Engine.Frame ();
-		if (Engine.sceneToLoad != null) {
+		if (Engine.sceneToLoad != null && !scenes.Contains (Engine.sceneToLoad)) {
+			Console.WriteLine ("no scene " + Engine.sceneToLoad);
+			Engine.sceneToLoad = null;
+		} else if (Engine.sceneToLoad != null) {
 			string next = Engine.sceneToLoad;
 			Engine.Clear ();
-			Build (next);
 			Console.WriteLine ("scene " + next);
+			Build (next);
 		}
 	}
 

@@ -12,6 +12,10 @@ using UnityEngine.UI;
 public partial class Host {
 	static readonly string [] weapons = { "1Pistol", "2Revolver", "3M16", "4AK47", "5Shotgun", "6Uzi", "7GrenadeThrow", "8GrenadeLauncher", "9Bat", "10Axe" };
 	private List<GameObject> roots;
+	/// <summary>
+	/// The scenes in the build, as the menu lists them.
+	/// </summary>
+	static readonly string [] scenes = Enumerable.Range (0, 14).Select (i => i == 0 ? "Menu" : "Level" + i).ToArray ();
 
 	void Build (string name) {
 		Engine.activeScene = name;
@@ -24,6 +28,7 @@ public partial class Host {
 		foreach (GameObject root in roots) {
 			root.SetActive (true);
 		}
+		Engine.Start ();
 	}
 
 	/// <summary>
@@ -301,8 +306,8 @@ public partial class Host {
 
 	void Menu () {
 		GameObject levels = Make ("Levels", types: typeof (RectTransform));
-		for (int i = 1; i <= 13; i++) {
-			Make ("Check", Make ("Level" + i, levels, 10 * (i - 1))).AddComponent<Image> ();
+		for (int i = 1; i < scenes.Length; i++) {
+			Make ("Check", Make (scenes [i], levels, 10 * (i - 1))).AddComponent<Image> ();
 		}
 		MyScrollTranslate carousel = levels.AddComponent<MyScrollTranslate> ();
 		carousel.distance = -10;

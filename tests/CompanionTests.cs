@@ -115,7 +115,7 @@ public class CompanionTests {
 
 	[Fact]
 	public void GunsFlashForTheirOwnTime () {
-		Host host = Play.Scene ("Level2", "wait 0.1", "click Switch", "event Rifle Shoot", "event Pistol Shoot");
+		Host host = Play.Scene ("Level2", "wait 0.1", "click Switch", "click Switch", "click Switch", "event Rifle Shoot", "event Pistol Shoot");
 		Light rifle = host.Find ("Rifle").GetComponentInChildren<Light> ();
 		Light pistol = host.Find ("Pistol").GetComponentInChildren<Light> ();
 		Assert.True (rifle.enabled && pistol.enabled);

@@ -45,6 +45,11 @@ public class LevelFlowTests {
 	}
 
 	[Fact]
+	public void AClickOnTheMenuButtonHiddenDuringTheIntroDoesNothing () {
+		Assert.False (Active (Play.Scene ("Level1", "wait 2.1", "click MenuButton", "wait 0.6"), "LoadingScreen"));
+	}
+
+	[Fact]
 	public void DonatePopupHoldsTimeUntilTheGameStarts () {
 		Assert.False (Active (Play.Scene ("Level2", "wait 2.1"), "DonatePopup"));
 		Host host = Play.Scene ("Level2", "pref ShowAds 1", "wait 2.1");

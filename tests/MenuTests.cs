@@ -16,6 +16,11 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void AFirstCommandFindsTheMenuStarted () {
+		Assert.Equal ("Prison", LevelName (Play.Scene ("Menu", "event Levels GoRight")));
+	}
+
+	[Fact]
 	public void CarouselWalksTheLevelsShowingPlayOnlyWhereUnlocked () {
 		Host host = Play.Scene ("Menu", "wait 0.1");
 		Assert.Equal ("Hospital", LevelName (host));

@@ -214,9 +214,12 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// Calls the method on each MonoBehaviour here that has it; one that returns IEnumerator
-		/// starts as a coroutine.
+		/// starts as a coroutine. An inactive object gets no message.
 		/// </summary>
 		public void SendMessage (string methodName, object value = null) {
+			if (!activeInHierarchy) {
+				return;
+			}
 			foreach (Component c in components.ToArray ()) {
 				if (c is MonoBehaviour b) {
 					Engine.Call (b, methodName, value);
