@@ -26,8 +26,7 @@ public partial class Host {
 	/// One command a line until quit or the end of input.
 	/// </summary>
 	public void Run (TextReader input) {
-		if (!scenes.Contains (scene)) {
-			Console.WriteLine ("no scene " + scene);
+		if (!InBuild (scene)) {
 			return;
 		}
 		for (string line = input.ReadLine (); line != null && line.Trim () != "quit"; line = input.ReadLine ()) {
@@ -154,15 +153,23 @@ public partial class Host {
 	/// </summary>
 	public void Frame () {
 		Engine.Frame ();
-		if (Engine.sceneToLoad != null && !scenes.Contains (Engine.sceneToLoad)) {
-			Console.WriteLine ("no scene " + Engine.sceneToLoad);
-			Engine.sceneToLoad = null;
-		} else if (Engine.sceneToLoad != null) {
-			string next = Engine.sceneToLoad;
+		string next = Engine.sceneToLoad;
+		Engine.sceneToLoad = null;
+		if (next != null && InBuild (next)) {
 			Engine.Clear ();
 			Console.WriteLine ("scene " + next);
 			Build (next);
 		}
+	}
+
+	/// <summary>
+	/// Whether the game has a scene of that name; when it has not, the host says so.
+	/// </summary>
+	static bool InBuild (string name) {
+		if (!scenes.Contains (name)) {
+			Console.WriteLine ("no scene " + name);
+		}
+		return scenes.Contains (name);
 	}
 
 	/// <summary>
@@ -198,8 +205,10 @@ public partial class Host {
 			if (c is Image image) {
 				line += " alpha=" + Text (image.canvasRenderer.GetAlpha ());
 			}
-			foreach (KeyValuePair<string, bool> flag in (c as Animator)?.flags ?? Enumerable.Empty<KeyValuePair<string, bool>> ()) {
-				line += " " + flag.Key + "=" + flag.Value;
+			if (c is Animator animator) {
+				foreach (KeyValuePair<string, bool> flag in animator.flags) {
+					line += " " + flag.Key + "=" + flag.Value;
+				}
 			}
 			line += " }";
 		}
