@@ -142,7 +142,7 @@ public class NurseAI : MonoBehaviour {
 		} else {
 			enemy = search.target;
 			if (enemy != null) {
-				hpCheckScript = enemy.GetComponent<vp_DamageHandler> ();
+				hpCheckScript = enemy.GetComponentInParent<vp_DamageHandler> ();
 				distanceToEnemy = Vector3.Distance (transform.position, enemy.transform.position);
 				if (distanceToEnemy <= distanceAttack) {
 					fsm.ChangeState (States.Shoot);

@@ -162,7 +162,7 @@ public class PriestAI : MonoBehaviour {
 			// The current enemy is dead or gone, so pick the next target, or go Idle if none.
 			enemy = search.target;
 			if (enemy != null) {
-				hpCheckScript = enemy.GetComponent<vp_DamageHandler>();
+				hpCheckScript = enemy.GetComponentInParent<vp_DamageHandler>();
 				distanceToEnemy = Vector3.Distance (transform.position, enemy.transform.position);
 				if (distanceToEnemy <= distanceAttack) {
 					fsm.ChangeState (States.Shoot);				

@@ -140,7 +140,7 @@ public class PrisonerAI : MonoBehaviour {
 			// The current enemy is dead or gone; take the next target or go Idle.
 			enemy = search.target;
 			if (enemy != null) {
-				hpCheckScript = enemy.GetComponent<vp_DamageHandler>();
+				hpCheckScript = enemy.GetComponentInParent<vp_DamageHandler>();
 				distanceToEnemy = Vector3.Distance (transform.position, enemy.transform.position);
 				if (distanceToEnemy <= distanceAttack) {
 					fsm.ChangeState (States.Shoot);				

@@ -114,6 +114,23 @@ public class CompanionTests {
 	}
 
 	[Fact]
+	public void CompanionsTurnToTheNextEnemyWhoseHealthSitsOnItsParent () {
+		Host host = Play.Scene ("Level2", "wait 3");
+		var aside = new [] { ("Nurse", -3f), ("Priest", 3f), ("Prisoner", 1.2f) };
+		foreach ((string name, float x) in aside) {
+			GameObject ghoul = new GameObject ("Ghoul");
+			ghoul.AddComponent<vp_DamageHandler> ().CurrentHealth = 100;
+			new GameObject ("Head") { tag = "Enemy" }.transform.SetParent (ghoul.transform);
+			ghoul.transform.position = host.Find (name).transform.position + new Vector3 (x, 0, 0);
+		}
+		host.Do ("hurt Zombie 100", "wait 2");
+		foreach ((string name, float x) in aside) {
+			Transform body = host.Find (name).transform;
+			Assert.InRange (Quaternion.Angle (body.rotation, Quaternion.LookRotation (new Vector3 (x, 0, 0))), 0, 5);
+		}
+	}
+
+	[Fact]
 	public void GunsFlashForTheirOwnTime () {
 		Host host = Play.Scene ("Level2", "wait 0.1", "click Switch", "click Switch", "click Switch", "event Rifle Shoot", "event Pistol Shoot");
 		Light rifle = host.Find ("Rifle").GetComponentInChildren<Light> ();
