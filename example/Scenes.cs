@@ -296,7 +296,7 @@ public partial class Host {
 		TeamSwitch drillSwitch = drill.AddComponent<TeamSwitch> ();
 		drillSwitch.team = new [] { Make ("DrillA", null, -20, 0, 30), Make ("DrillB", null, -25, 0, 30), Make ("DrillC", null, -30, 0, 30) };
 		drillSwitch.team [1].transform.rotation = Quaternion.Euler (0, 90, 0);
-		drillSwitch.team [2].transform.rotation = Quaternion.Euler (0, 180, 0);
+		drillSwitch.team [2].transform.rotation = Quaternion.Euler (0, -170, 0);
 
 		// The hero last: waking, it binds the HUD to itself.
 		controllers [2] = Controller ("Hero", null, 2, deadBody);

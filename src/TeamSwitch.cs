@@ -29,11 +29,11 @@ public class TeamSwitch : MonoBehaviour {
 			Quaternion me = transform.rotation;
 			Quaternion he = team[num].transform.rotation;
 
-			// Keeping only y and w compares yaw alone; the sign of dif follows which y is larger.
+			// Keeping only y and w compares yaw alone; the sign of dif follows the turn from me to he.
 			Quaternion meb = new Quaternion(0f, me.y,0f,me.w);
 			Quaternion heb = new Quaternion(0f, he.y,0f,he.w);
 			float dif = Quaternion.Angle(meb, heb);
-			if (meb.y > heb.y) dif = -dif;
+			if ((meb.w * heb.y - meb.y * heb.w) * (meb.w * heb.w + meb.y * heb.y) < 0f) dif = -dif;
 			input.heroRotation = dif;
 			input.heroSwitch = true;
 

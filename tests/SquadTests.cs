@@ -66,7 +66,7 @@ public class SquadTests {
 	}
 
 	[Fact]
-	public void TabMovesTheDrillThroughItsTeamAndWraps () {
+	public void TabMovesTheDrillThroughItsTeamTurningTheShortWayAndWraps () {
 		Host host = Play.Scene ("Level2", "wait 0.1");
 		Transform drill = host.Find ("Drill").transform;
 		Assert.Equal (new Vector3 (-20, 0, 30), drill.position);
@@ -77,7 +77,10 @@ public class SquadTests {
 		Assert.Equal (new Vector3 (-25, 0, 30), drill.position);
 		Assert.False (host.Find ("DrillB").activeSelf);
 		Assert.Equal (0, Quaternion.Angle (drill.rotation, Quaternion.Euler (0, 90, 0)), 1);
-		host.Do ("key Tab", "key Tab", "wait 0.1");
+		host.Do ("key Tab", "wait 0.1");
+		Assert.Equal (new Vector3 (-30, 0, 30), drill.position);
+		Assert.Equal (0, Quaternion.Angle (drill.rotation, Quaternion.Euler (0, -170, 0)), 1);
+		host.Do ("key Tab", "wait 0.1");
 		Assert.Equal (new Vector3 (-20, 0, 30), drill.position);
 		Assert.Equal (0, Quaternion.Angle (drill.rotation, Quaternion.identity), 1);
 	}
