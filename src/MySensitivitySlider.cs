@@ -22,6 +22,7 @@ public class MySensitivitySlider : MonoBehaviour {
 		if (PlayerPrefs.HasKey ("LookSensitivity")) {
 			SetPosition ();
 		}
+		value = (transform.localPosition.x - (parentTransform.position.x + clamp1))/((parentTransform.position.x + clamp2) - (parentTransform.position.x + clamp1));
 	}
 	
 	// Update is called once per frame
@@ -56,7 +57,7 @@ public class MySensitivitySlider : MonoBehaviour {
 		print (value);
 	}
 	private void OnMouseUp(){
-		// Saved only on release; a tap without a drag saves whatever value was last held.
+		// Saved only on release; a tap without a drag saves the value of the handle's place.
 		PlayerPrefs.SetFloat ("LookSensitivity", value);
 		vp_FPInputMobile inp = GameObject.FindGameObjectWithTag ("Player").GetComponent<vp_FPInputMobile> ();
 		// Sensitivity is value times 100 on both axes, e.g. 0.4 gives (40, 40).

@@ -83,6 +83,9 @@ public class HudTests {
 		host = Play.Scene ("Level2", "pref LookSensitivity 0.4", "wait 0.1");
 		Assert.Equal (-0.4, host.Find ("Handle").transform.localPosition.x, 3);
 		Assert.Equal (40, Look (host).x, 3);
+		host.Do ("click Handle");
+		Assert.Equal (0.4, PlayerPrefs.GetFloat ("LookSensitivity"), 3);
+		Assert.Equal (40, Look (host).x, 3);
 	}
 
 	[Fact]
