@@ -249,6 +249,7 @@ public class MyLoadingScreen : MonoBehaviour
 
                 if (alreadyPressed >= pressToSkip)
                 {
+                    endVideo = false;
                     StopCoroutine("EndLevelVideo");
                     StartNewLevel();
                     // Loads at once without waiting for the fade.
