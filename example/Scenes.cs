@@ -325,7 +325,7 @@ public partial class Host {
 		GameObject scroll = Make ("Scroll");
 		scroll.AddComponent<UnityEngine.UI.ScrollRect> ();
 		MyScroll push = scroll.AddComponent<MyScroll> ();
-		push.transitionTime = 25;
+		push.transitionTime = 0.5f;
 		push.acceleration = 300;
 	}
 }

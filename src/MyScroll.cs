@@ -30,8 +30,7 @@ public class MyScroll : MonoBehaviour
 
     IEnumerator Stop()
     {
-        // Scaled by the last frame's time, so the wait depends on frame rate.
-        yield return new WaitForSeconds(transitionTime * Time.deltaTime);
+        yield return new WaitForSeconds(transitionTime);
         scroll.velocity = Vector2.zero;
     }
 }
