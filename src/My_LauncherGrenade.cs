@@ -3,6 +3,6 @@ using UnityEngine;
 public class My_LauncherGrenade : MonoBehaviour {
     private void OnCollisionEnter() {
         // Any collision sets off the launched grenade.
-        base.GetComponent<vp_Grenade>().ExplodeDis();
+        GetComponent<vp_Grenade>().ExplodeDis();
     }
 }
