@@ -25,9 +25,9 @@ public class MyAutoAimToggle : MonoBehaviour
     }
     private void OnMouseDown()
     {
-        int tmp = PlayerPrefs.GetInt("AutoAim");
+        int autoAim = PlayerPrefs.GetInt("AutoAim");
 
-        if(tmp == 0)
+        if(autoAim == 0)
         {
             PlayerPrefs.SetInt("AutoAim",1);
             SetAutoAim(1);

@@ -11,18 +11,18 @@ public class MyColliderManager : MonoBehaviour
         print("Created");
         Transform[] allTransforms = gameObject.GetComponentsInChildren<Transform>();
 
-        foreach (Transform loop in allTransforms)
+        foreach (Transform child in allTransforms)
         {
             // Only active, static leaf objects get colliders; parents are skipped.
-            if (loop.gameObject.activeInHierarchy && loop.gameObject.isStatic && loop.childCount == 0)
+            if (child.gameObject.activeInHierarchy && child.gameObject.isStatic && child.childCount == 0)
             {
-                MeshCollider tmpMesh = loop.gameObject.GetComponent<MeshCollider>();
+                MeshCollider meshCollider = child.gameObject.GetComponent<MeshCollider>();
 
                 // Skipping objects that already have one keeps repeated runs from adding
                 // duplicates.
-                if(tmpMesh == null)
+                if(meshCollider == null)
                 {
-                    loop.gameObject.AddComponent<MeshCollider>();
+                    child.gameObject.AddComponent<MeshCollider>();
                 }
             }
         }

@@ -129,9 +129,9 @@ public class MyLoadingScreen : MonoBehaviour
 
         myUnlockedLevel = int.Parse(lvlString);
 
-        int tt = PlayerPrefs.GetInt("UnlockedLevel");
+        int savedLevel = PlayerPrefs.GetInt("UnlockedLevel");
         // The saved unlock only ever goes up.
-        if(tt < myUnlockedLevel)
+        if(savedLevel < myUnlockedLevel)
         {
             PlayerPrefs.SetInt("UnlockedLevel",myUnlockedLevel);
         }

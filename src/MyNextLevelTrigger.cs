@@ -38,10 +38,10 @@ public class MyNextLevelTrigger : MonoBehaviour
             canvas.StartNewLevel();
             StartCoroutine("StartLevel");
 
-            int tt = PlayerPrefs.GetInt("UnlockedLevel");
+            int savedLevel = PlayerPrefs.GetInt("UnlockedLevel");
 
             // The saved unlock only ever goes up.
-            if (tt < myUnlockedLevel)
+            if (savedLevel < myUnlockedLevel)
             {
                 PlayerPrefs.SetInt("UnlockedLevel", myUnlockedLevel);
             }
