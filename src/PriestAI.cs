@@ -69,9 +69,9 @@ public class PriestAI : MonoBehaviour {
 
         // Spawns this companion's controller and registers it in slot 3, the same slot Die_Enter
         // clears and destroys.
-        GameObject thisObject = (GameObject)Instantiate(controller, transform.position, transform.rotation);
-        TeamSwitchAdvanced man = GameObject.FindGameObjectWithTag("TeamSwitch").GetComponent<TeamSwitchAdvanced>();
-        man.controllers[3] = thisObject;
+        GameObject newController = (GameObject)Instantiate(controller, transform.position, transform.rotation);
+        TeamSwitchAdvanced manager = GameObject.FindGameObjectWithTag("TeamSwitch").GetComponent<TeamSwitchAdvanced>();
+        manager.controllers[3] = newController;
 		source = GetComponentInChildren<MyCompanionAudioSource> ();
 	}
 
@@ -136,8 +136,8 @@ public class PriestAI : MonoBehaviour {
 						// The flee point lies distanceFlee behind the current facing; with
 						// pathCheck the companion only flees when a complete path there exists,
 						// otherwise it keeps shooting.
-						Vector3 rayCheck = transform.position - transform.forward * distanceFlee;
-						agent.SetDestination (rayCheck);	
+						Vector3 runTo = transform.position - transform.forward * distanceFlee;
+						agent.SetDestination (runTo);	
 						if (agent.pathStatus == NavMeshPathStatus.PathComplete) {
 							agent.Stop ();
 							fsm.ChangeState (States.Flee);
@@ -150,8 +150,8 @@ public class PriestAI : MonoBehaviour {
 
 			// Aim at the enemy at our own height so the turn stays horizontal, easing toward it at
 			// a rate of 2 per second.
-			Vector3 dir = new Vector3 (enemy.transform.position.x, transform.position.y, enemy.transform.position.z);		
-			Quaternion targetRotation = Quaternion.LookRotation (dir - transform.position);
+			Vector3 enemyPos = new Vector3 (enemy.transform.position.x, transform.position.y, enemy.transform.position.z);		
+			Quaternion targetRotation = Quaternion.LookRotation (enemyPos - transform.position);
 			transform.rotation = Quaternion.Slerp (transform.rotation, targetRotation, Time.deltaTime * 2);
 
 			if (ammo <= 0) {
@@ -186,8 +186,8 @@ public class PriestAI : MonoBehaviour {
 		agent.Resume ();
 		anim.SetBool ("shoot", false);
 		anim.SetBool ("move", true);
-		Vector3 rayCheck = transform.position - transform.forward * distanceFlee;
-		agent.SetDestination (rayCheck);
+		Vector3 runTo = transform.position - transform.forward * distanceFlee;
+		agent.SetDestination (runTo);
 	}
 
 	void Flee_Update () {

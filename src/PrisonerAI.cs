@@ -58,10 +58,10 @@ public class PrisonerAI : MonoBehaviour {
 		cachedHealth = myDamageHandler.CurrentHealth;
 		agentDefaultSpeed = agent.speed;
 
-        GameObject thisObject = (GameObject)Instantiate(controller, transform.position, transform.rotation);
-        TeamSwitchAdvanced man = GameObject.FindGameObjectWithTag("TeamSwitch").GetComponent<TeamSwitchAdvanced>();
+        GameObject newController = (GameObject)Instantiate(controller, transform.position, transform.rotation);
+        TeamSwitchAdvanced manager = GameObject.FindGameObjectWithTag("TeamSwitch").GetComponent<TeamSwitchAdvanced>();
         // Registers the spawned controller in slot 1, which Die_Enter clears and destroys.
-        man.controllers[1] = thisObject;
+        manager.controllers[1] = newController;
 		source = GetComponentInChildren<MyCompanionAudioSource> ();
 	}
 
@@ -132,8 +132,8 @@ public class PrisonerAI : MonoBehaviour {
 				fsm.ChangeState (States.Seek);
 			}
 			// Face the enemy at our own height so the turn stays horizontal.
-			Vector3 dir = new Vector3 (enemy.transform.position.x, transform.position.y, enemy.transform.position.z);		
-			Quaternion targetRotation = Quaternion.LookRotation (dir - transform.position);
+			Vector3 enemyPos = new Vector3 (enemy.transform.position.x, transform.position.y, enemy.transform.position.z);		
+			Quaternion targetRotation = Quaternion.LookRotation (enemyPos - transform.position);
 			transform.rotation = Quaternion.Slerp (transform.rotation, targetRotation, Time.deltaTime * 2);
 			
 		} else {
